@@ -104,7 +104,8 @@ public class Component : Object
 {
     public GameObject gameObject;
     public Transform transform => gameObject.transform;
-    public T GetComponent<T>() => gameObject.GetComponent<T>();}
+    public T GetComponent<T>() => gameObject.GetComponent<T>();
+}
 
 public class MonoBehaviour : Component { }
 
